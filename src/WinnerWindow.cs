@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// End-of-game popup with close and restart buttons.
+/// </summary>
+public class WinnerWindow : AbstractWindow {
+
+	public static WinnerWindow create(GameObject winnerHolder) {
+		WinnerWindow trophyWindow = winnerHolder.AddComponent<WinnerWindow>().init();
+		return trophyWindow;
+	}
+
+	WinnerWindow init() {
+		AUtils.setButtonCallback(gameObject, "winnerCloseBtnImg", "hide");
+		AUtils.setButtonCallback(gameObject, "winnerRestartBtn", "restart");
+
+		base.init();
+
+		return this;
+	}
+
+	public override void updateView() {
+	}
+
+	public void restart() {
+		AUtils.print("restart");
+		GameSystem.getIns().restart();
+	}
+}
