@@ -104,12 +104,13 @@ public class EarnBar : MonoBehaviour {
     }
 
     public void addEnergyCnt(int what) {
-        // A gain that would pass the cap is dropped whole, not clipped: at 5, adding 2 does
-        // nothing. Spending is always applied.
-        if(energyCnt + what <= ENERGY_MAX || what < 0) {
-            energyCnt += what;
-            updateEnergy();
+        // A gain that would pass the cap is clipped to it: at 5, adding 2 gives 6. Spending is
+        // always applied.
+        if(energyCnt + what > ENERGY_MAX && what > 0) {
+            what = Mathf.Max(ENERGY_MAX - energyCnt, 0);
         }
+        energyCnt += what;
+        updateEnergy();
 
         // Clamped after the label update, so a label may briefly show a negative value.
         if(energyCnt < 0) {

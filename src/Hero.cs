@@ -223,8 +223,8 @@ public class Hero : MonoBehaviour {
         if(ln == 0) {
             return null;
         }
-        // Both bounds are passed as an inclusive range 0..ln-1.
-        int rnd = AUtils.randInt(0, ln - 1);
+        // The upper bound is exclusive, so any of the ln items can be picked.
+        int rnd = AUtils.randInt(0, ln);
         Food item = items[rnd];
         // Food that is still moving is skipped this time rather than trying another item.
         return item.isMoving() ? null : item;

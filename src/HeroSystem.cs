@@ -44,9 +44,8 @@ public class HeroSystem {
             {RewardType.GEM, 0 }
         };
 
-        // This list is matched to initModels by index and is applied only when loading from a
-        // save, so a fresh start keeps "desc" as the description. It needs at least as many
-        // entries as initModels.
+        // This list is matched to initModels by index and is applied by init, on a first load
+        // and on a load from a save. It needs at least as many entries as initModels.
         descriptions = new List<string>(){
             "Best in the world all the monster. Relatives usually peas.",
             "He tried to become a caterpillar. And I turned the pod.",
@@ -294,6 +293,7 @@ public class HeroSystem {
 
                 this.items = new List<HeroItem>();
                 for (int i = 0; i < initModels.Count; i++) {
+                    this.initModels[i].description = descriptions[i];
                     this.items.Add(new HeroItem(this.initModels[i]));
                 }
 

@@ -239,8 +239,7 @@ public class LevelUI : MonoBehaviour {
 
     /// <summary>
     /// Flies a food icon from the basket to its inventory slot, removes the icon, then bounces the
-    /// slot up 50 units and back. The bounce returns to the y of the slot's world position captured
-    /// before it moved, but it animates local y.
+    /// slot up 50 units and back to the local y it had before it moved.
     /// </summary>
     public void animateFoodToInventory(Food.FOOD_TYPE type) {
         GameObject objMoveLeaf = NGUITools.AddChild(this.gameObject, this.leafMoveUiPrefab);
@@ -265,7 +264,7 @@ public class LevelUI : MonoBehaviour {
         objMoveLeaf.transform.position = this.basket.getBasketImg().transform.position;
 
         GameObject inventoryItem = this.inventory.getInventoryItemByType(type).itemRef;
-        Vector3 inventoryLast = inventoryItem.transform.position;
+        Vector3 inventoryLast = inventoryItem.transform.localPosition;
 
         Sequence seq = DOTween.Sequence();
         seq.Append(objMoveLeaf.transform.DOMove(inventoryItem.transform.position, 0.5f, false));
@@ -294,9 +293,8 @@ public class LevelUI : MonoBehaviour {
     }
 
     public void enableUI() {
-        // NameToLayer gives a layer index, not a bit mask, so this value is used as mask bits as
-        // it stands.
-        this.levelUICamera.eventReceiverMask.value = LayerMask.NameToLayer("UiMain");
+        // NameToLayer gives a layer index; the mask takes that layer's bit.
+        this.levelUICamera.eventReceiverMask.value = 1 << LayerMask.NameToLayer("UiMain");
     }
 
 }

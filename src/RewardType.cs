@@ -1,0 +1,7 @@
+public enum RewardType {
+    MEAT,
+    LEAF,
+    SHIT,
+    STAR,
+    GEM
+}
