@@ -11,8 +11,7 @@ public class Player {
     private const string USAGE = "commands: tap PATH, wait SECONDS, pause, resume, back, show [PREFIX], quit";
 
     public static void Main() {
-        Scenes.register();
-        Engine.loadScene("scene0");
+        start();
         string line;
         while (!Engine.quitting && (line = Console.ReadLine()) != null) {
             try {
@@ -25,6 +24,15 @@ public class Player {
         if (!Engine.quitting) {
             Application.Quit();
         }
+    }
+
+    /// <summary>
+    /// Loads scene0 and plays its first frame, before anyone can tap.
+    /// </summary>
+    public static void start() {
+        Scenes.register();
+        Engine.loadScene("scene0");
+        Engine.frame();
     }
 
     /// <summary>

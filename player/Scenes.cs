@@ -53,7 +53,8 @@ public static class Scenes {
             rewardElements.Find(type + "Lbl").gameObject.AddComponent<UILabel>();
         }
         GameObject.Find("evolutionBarOffset").transform.localPosition = new Vector3(-400, 0, 0);
-        GameObject.Find("evolutionBarBack").transform.localScale = new Vector3(500, 1, 1);
+        // 540 wide, so the bar opens at x 20: it slides shut only from an x that is not negative.
+        GameObject.Find("evolutionBarBack").transform.localScale = new Vector3(540, 1, 1);
 
         GameObject video = new GameObject("videoBundle");
         video.AddComponent<SpriteRenderer>().sprite = blank("videoBundle");

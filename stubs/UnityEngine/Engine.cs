@@ -52,17 +52,17 @@ namespace UnityEngine {
         }
 
         /// <summary>
-        /// One frame: the input of the frame, Start and Update on the enabled behaviours of active
-        /// objects, the tweens, then a scene asked for during the frame.
+        /// One frame: Start on the enabled behaviours of active objects that have not started, the
+        /// input of the frame, Update on them, the tweens, then a scene asked for during the frame.
         /// </summary>
         public static void frame(Action input = null) {
-            input?.Invoke();
             foreach (MonoBehaviour b in liveBehaviours()) {
                 if (!b.started && b.enabled && b.gameObject.activeInHierarchy) {
                     b.started = true;
                     invoke(b, "Start");
                 }
             }
+            input?.Invoke();
             foreach (MonoBehaviour b in liveBehaviours()) {
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) {
                     invoke(b, "Update");
