@@ -28,10 +28,6 @@ namespace UnityEngine {
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o) {
-            return o != null;
-        }
-
         public static void Destroy(Object o) {
             if (o is GameObject go) {
                 go.destroyTree();
@@ -71,8 +67,6 @@ namespace UnityEngine {
             this.components.Add(this.transform);
             Engine.objects.Add(this);
         }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject gameObject {
             get { return this; }
@@ -194,20 +188,12 @@ namespace UnityEngine {
             get { return gameObject.transform; }
         }
 
-        public string tag {
-            get { return gameObject.tag; }
-        }
-
         public T GetComponent<T>() where T : Component {
             return gameObject.GetComponent<T>();
         }
 
         public T[] GetComponentsInChildren<T>() where T : Component {
             return gameObject.GetComponentsInChildren<T>();
-        }
-
-        public void SendMessage(string methodName) {
-            gameObject.SendMessage(methodName);
         }
 
         internal void awake() {
