@@ -81,8 +81,8 @@ public class Player {
         if (found.Count == 0) return "tap: no object " + path;
         if (target == null) return "tap: " + path + " is off";
         Vector3 p = target.transform.position;
-        Vector3 corner = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
-        if (Engine.componentsOf(target).OfType<SpriteRenderer>().Any() && (Math.Abs(p.x) > corner.x || Math.Abs(p.y) > corner.y)) {
+        Vector2 half = AUtils.getWorldScreenSize();
+        if (Engine.componentsOf(target).OfType<SpriteRenderer>().Any() && (Math.Abs(p.x) > half.x || Math.Abs(p.y) > half.y)) {
             return "tap: " + path + " is off screen";
         }
         bool received = false;

@@ -21,7 +21,7 @@ namespace DG.Tweening {
     public abstract class Tween {
         internal float duration;
         internal bool killed;
-        private int loops = 1;
+        internal int loops = 1;
         private int loopsDone;
         private float elapsed;
 
@@ -31,10 +31,6 @@ namespace DG.Tweening {
 
         public void Kill() {
             killed = true;
-        }
-
-        internal void setLoops(int loops) {
-            this.loops = loops;
         }
 
         /// <summary>
@@ -131,7 +127,7 @@ namespace DG.Tweening {
         }
 
         public Sequence SetLoops(int loops) {
-            setLoops(loops);
+            this.loops = loops;
             return this;
         }
 

@@ -57,7 +57,7 @@ namespace UnityEngine {
         /// </summary>
         public static void frame(Action input = null) {
             foreach (MonoBehaviour b in liveBehaviours()) {
-                if (!b.started && b.enabled && b.gameObject.activeInHierarchy) {
+                if (!b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) {
                     b.started = true;
                     invoke(b, "Start");
                 }
