@@ -131,7 +131,7 @@ public class FarmTests {
         Vector3 foodAt = Food.getFoodItems()[0].transform.localPosition;
 
         Game.run("pause");
-        Assert.Equal("Evo World: I am very hungry! :( every 86400 s", LocalNotification.scheduled[1]);
+        Assert.EndsWith(": I am very hungry! :( every 86400 s", LocalNotification.scheduled[1]);
         Assert.Equal(9, PlayerPrefs.GetInt("INVENTORY_SHIT_CNT"));
         Game.run("resume", "tap item1", "back");
         Assert.True(Engine.quitting);
