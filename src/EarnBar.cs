@@ -110,11 +110,11 @@ public class EarnBar : MonoBehaviour {
             what = Mathf.Max(ENERGY_MAX - energyCnt, 0);
         }
         energyCnt += what;
-        updateEnergy();
 
-        // Clamped after the label update, so a label may briefly show a negative value.
+        // Clamped before the label update, so the label never shows a negative value.
         if(energyCnt < 0) {
             energyCnt = 0;
         }
+        updateEnergy();
     }
 }

@@ -94,14 +94,15 @@ public class HeroBar : MonoBehaviour {
 
     public void updateSlider () {
         // Also guards against division by zero when the max is 0. A full or overfull bar is shown
-        // empty rather than full.
+        // full, and a max of 0 empty; both tween too, so an earlier tween still running can't
+        // overwrite them.
         if(allValue < allValueMax) {
             float finalValue = (float) allValue / (float) allValueMax;
 
             // Tweens from the current fill, e.g. 3 of 12 animates to 0.25 over half a second.
             DOTween.To(()=> heroBarSlider.fillAmount , x=> heroBarSlider.fillAmount = x, finalValue, 0.5f);
         } else {
-            heroBarSlider.fillAmount = 0;
+            DOTween.To(()=> heroBarSlider.fillAmount , x=> heroBarSlider.fillAmount = x, allValueMax > 0 ? 1 : 0, 0.5f);
         }
     }
 

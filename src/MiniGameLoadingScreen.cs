@@ -32,8 +32,8 @@ public class MiniGameLoadingScreen : MonoBehaviour {
 		back.transform.localScale = new Vector3(0, initScale.y, initScale.z);
 		DG.Tweening.Sequence mySeq = DG.Tweening.DOTween.Sequence();
 		mySeq.Append(back.transform.DOScaleX(initScale.x, 0.5f));
-		// The overlay deactivates as soon as the bar reaches full width.
-		mySeq.AppendCallback(()=> gameObject.SetActive(false));
+		// The overlay stays up once the bar reaches full width, until hide() takes it away.
+		mySeq.AppendCallback(()=> { });
 
 
 

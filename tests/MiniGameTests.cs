@@ -29,6 +29,19 @@ public class MiniGameTests {
     }
 
     [Fact]
+    public void theLoadingScreenStaysUpAfterShowUntilHidden() {
+        Game.start();
+        Game.run("tap miniGamesBtn", "wait 2");
+        MiniGameLoadingScreen loadingScreen = Game.find("loadingScreen").GetComponent<MiniGameLoadingScreen>();
+        loadingScreen.show();
+        Game.run("wait 1");
+        Assert.True(Game.isOn("loadingScreen"));
+        loadingScreen.hide();
+        Game.run("wait 2");
+        Assert.False(Game.isOn("loadingScreen"));
+    }
+
+    [Fact]
     public void stoneBeatsScissorsScissorsBeatPaperPaperBeatsStoneAndTheSameCardChangesNothing() {
         Game.start();
         Game.run("tap miniGamesBtn", "wait 2");
