@@ -379,7 +379,7 @@ public class HeroSystem {
         AUtils.print("cnt meat: " + collectedFood[Food.FOOD_TYPE.MEAT].cnt + " leaf: "+ collectedFood[Food.FOOD_TYPE.LEAF].cnt+ " shit: "+ collectedFood[Food.FOOD_TYPE.SHIT].cnt);
         List<HeroItem> possibleNextHeroes = getPossibleNextItems();
 
-        HeroItem out_ = null;
+        HeroItem result = null;
 
         foreach (HeroItem h in possibleNextHeroes) {
             // A later matching child overwrites an earlier one, so the last match in catalogue
@@ -391,68 +391,68 @@ public class HeroSystem {
                     h.model.shitValue
                 };
 
-                bool mixWithFlyTrue = true;
-                int valueSimilar1 = -1;
-                int valueSimilar2 = -1;
-                int devI = -1;
+                bool isMatch = true;
+                int singleCnt = -1;
+                int doubleCnt = -1;
+                int doubleIndex = -1;
 
-                for (int i = 0; i < heroValues.Count && mixWithFlyTrue; i++) {
+                for (int i = 0; i < heroValues.Count && isMatch; i++) {
 
                     int heroValue = heroValues[i];
                     int collectValue = collectedHeroValues[i];
 
                     if (heroValue == 0 && collectValue > 0)
-                        mixWithFlyTrue = false;
+                        isMatch = false;
 
                     if (heroValue == 1 && collectValue <= 0)
-                        mixWithFlyTrue = false;
+                        isMatch = false;
 
                     if (heroValue == 2 && collectValue <= 0)
-                        mixWithFlyTrue = false;
+                        isMatch = false;
 
                     if (heroValue == 1 && collectValue > 0) {
-                        if (valueSimilar1 == -1)
-                            valueSimilar1 = collectValue;
+                        if (singleCnt == -1)
+                            singleCnt = collectValue;
                         else
-                            mixWithFlyTrue = valueSimilar1 == collectValue;
+                            isMatch = singleCnt == collectValue;
                     }
 
                     if (heroValue == 2 && collectValue > 0) {
-                        if (devI == -1) {
-                            devI = i;
-                            valueSimilar2 = collectValue;
+                        if (doubleIndex == -1) {
+                            doubleIndex = i;
+                            doubleCnt = collectValue;
                         }
                     }
 
                 }
 
-                if (devI != -1) {
-                    // A recipe with a 2 but no nonzero 1 entry leaves valueSimilar1 at -1, so the
+                if (doubleIndex != -1) {
+                    // A recipe with a 2 but no nonzero 1 entry leaves singleCnt at -1, so the
                     // ratio becomes negative and the recipe is rejected.
-                    mixWithFlyTrue = mixWithFlyTrue && (valueSimilar2 / valueSimilar1) == 2;
+                    isMatch = isMatch && (doubleCnt / singleCnt) == 2;
                 }
 
-                if (mixWithFlyTrue) {
-                    out_ = h;
+                if (isMatch) {
+                    result = h;
                 }
             }
             else {
                 // The fallback never replaces a recipe match that was already chosen, but a recipe
                 // match found later does replace the fallback.
-                if (out_ == null) {
-                    out_ = h;
+                if (result == null) {
+                    result = h;
                 }
 
             }
         }
 
-        if (out_ == null) {
-            out_ = this.first();
+        if (result == null) {
+            result = this.first();
         }
 
-        AUtils.print("getNextItem EnD result: " + out_.getName());
+        AUtils.print("getNextItem EnD result: " + result.getName());
 
-        return out_;
+        return result;
     }
 
     /// <summary>
@@ -460,15 +460,15 @@ public class HeroSystem {
     /// </summary>
     public HeroItem getDevoItem() {
 
-        HeroItem out_ = null;
+        HeroItem result = null;
         foreach (HeroItem item in this.items) {
             if (item.model.name.Equals(this.curItem.model.prevName)) {
-                out_ = item;
+                result = item;
                 break;
             }
         }
 
-        return out_;
+        return result;
     }
 
     public HeroItem getRebirthItem() {
@@ -476,18 +476,18 @@ public class HeroSystem {
     }
 
     public List<HeroItem> getPossibleNextItems() {
-        List<HeroItem> out_ = new List<HeroItem>();
+        List<HeroItem> result = new List<HeroItem>();
 
         foreach (HeroItem item in items) {
             if (curItem.getName().Equals(item.getPrevName()))
-                out_.Add(item);
+                result.Add(item);
         }
         
-        return out_;
+        return result;
     }
 
     public bool isCurItemFirst() {
-        return this.curItem.Equals((this.first()));
+        return this.curItem.Equals(this.first());
     }
 
     public HeroItem getHeroItemByPediaInfo(PediaItemInfo itemInfo) {
@@ -501,12 +501,12 @@ public class HeroSystem {
     }
 
     public List<HeroItem> getOpenedItems() {
-        List<HeroItem> out_ = new List<HeroItem>();
+        List<HeroItem> result = new List<HeroItem>();
         foreach (HeroItem item in items) {
-            if (item.isOpen()) out_.Add(item);
+            if (item.isOpen()) result.Add(item);
         }
 
-        return out_;
+        return result;
     }
 
     /// <summary>
@@ -515,12 +515,12 @@ public class HeroSystem {
     /// </summary>
     public HeroItem getRandomOpenedItem() {
         List<HeroItem> arr = this.getOpenedItems();
-        int end_ = arr.Count;
-        int randInt = AUtils.randInt(0, end_);
+        int count = arr.Count;
+        int index = AUtils.randInt(0, count);
 
-        if (end_ <= 0) return null;
+        if (count <= 0) return null;
         
-        return arr[randInt ];
+        return arr[index];
     }
 
     /// <summary>
@@ -584,14 +584,14 @@ public class HeroSystem {
     /// Returns -1 when nothing is open.
     /// </summary>
     public int getMaxEvolutionStage() {
-        int out_ = -1;
+        int result = -1;
 
         foreach (HeroItem item in items) {
-            if (item.getEvolutionStage() > out_ && item.isOpen())
-                out_ = item.getEvolutionStage();
+            if (item.getEvolutionStage() > result && item.isOpen())
+                result = item.getEvolutionStage();
         }
 
-        return out_;
+        return result;
     }
 
     /// <summary>
