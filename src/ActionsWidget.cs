@@ -31,12 +31,12 @@ public class ActionsWidget : MonoBehaviour {
 
 		public void OnClick() {
 			// Enemy card index is drawn on every click, even when the click is ignored.
-			int int_rand = AUtils.randInt(0, 3);
-			ActionsItem ranItem = enemyActions[int_rand];
-			GameObject enemyItem = ranItem.itemRef;
+			int enemyIndex = AUtils.randInt(0, 3);
+			ActionsItem enemyAction = enemyActions[enemyIndex];
+			GameObject enemyItem = enemyAction.itemRef;
 
-			Vector3 initPos1 = new Vector3(item.transform.position.x, item.transform.position.y, item.transform.position.z);
-			Vector3 initPos2 = new Vector3(enemyItem.transform.position.x, enemyItem.transform.position.y, enemyItem.transform.position.z);
+			Vector3 heroInitPos = item.transform.position;
+			Vector3 enemyInitPos = enemyItem.transform.position;
 
 			if (MiniGameSystem.canHandle && !MiniGameSystem.isEnd) {
 				// Blocks further clicks until the round resolves; the flag is not reset here.
@@ -47,11 +47,11 @@ public class ActionsWidget : MonoBehaviour {
 				// both returning after 0.5s.
 				mySeq.Append(item.transform.DOMove(new Vector3(0, -sh/2, 0), 0.5f));
 				mySeq.InsertCallback(0.3f,()=>MiniGameSystem.getIns().showBang(new Vector3(0, 0, 0)));
-				mySeq.Append(item.transform.DOMove(initPos1, 0.5f));
+				mySeq.Append(item.transform.DOMove(heroInitPos, 0.5f));
 				mySeq.Insert(0, enemyItem.transform.DOMove(new Vector3(0, +sh/2, 0), 0.5f));
-				mySeq.Insert(0.5f, enemyItem.transform.DOMove(initPos2, 0.5f));
+				mySeq.Insert(0.5f, enemyItem.transform.DOMove(enemyInitPos, 0.5f));
 				// The result check runs only after both cards are back in place.
-				mySeq.AppendCallback(()=>MiniGameSystem.getIns().checkResultForTypes(heroActions[index].type, ranItem.type));
+				mySeq.AppendCallback(()=>MiniGameSystem.getIns().checkResultForTypes(heroActions[index].type, enemyAction.type));
 
 			}
 
@@ -78,15 +78,15 @@ public class ActionsWidget : MonoBehaviour {
 		heroActions.Clear();
 		enemyActions.Clear();
 		for (int i=0; i<3; i++) {
-			GameObject item_actions = GameObject.Find("actionHolder" +i);
-			GameObject item_actions2 = GameObject.Find("enemyActionHolder" +i);
-			UILabel item_lbl1 = item_actions.transform.FindChild("action" + i + "Lbl").GetComponent<UILabel>();
-			UILabel item_lbl2 = item_actions2.transform.FindChild("action" + i + "Lbl").GetComponent<UILabel>();
+			GameObject heroHolder = GameObject.Find("actionHolder" +i);
+			GameObject enemyHolder = GameObject.Find("enemyActionHolder" +i);
+			UILabel heroLbl = heroHolder.transform.FindChild("action" + i + "Lbl").GetComponent<UILabel>();
+			UILabel enemyLbl = enemyHolder.transform.FindChild("action" + i + "Lbl").GetComponent<UILabel>();
 			// Enemy card is mirrored across y about the hero card, offset by +1.
-			item_actions2.transform.position = new Vector3(0, -item_actions.transform.position.y+1, 0);
-			item_actions.AddComponent<HeroActionClick>().init(item_actions, i);
-			heroActions.Add(new ActionsItem(item_actions, (MiniGameSystem.CardType)i, item_lbl1));
-			enemyActions.Add(new ActionsItem(item_actions2, (MiniGameSystem.CardType)i, item_lbl2));
+			enemyHolder.transform.position = new Vector3(0, -heroHolder.transform.position.y+1, 0);
+			heroHolder.AddComponent<HeroActionClick>().init(heroHolder, i);
+			heroActions.Add(new ActionsItem(heroHolder, (MiniGameSystem.CardType)i, heroLbl));
+			enemyActions.Add(new ActionsItem(enemyHolder, (MiniGameSystem.CardType)i, enemyLbl));
 
 		}
 		sh = heroActions[0].itemRef.GetComponent<BoxCollider>().size.y;
