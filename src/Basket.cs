@@ -42,8 +42,7 @@ public class Basket : MonoBehaviour {
     }
 
     public static Basket create(GameObject basketAnchor) {
-        var a = basketAnchor.AddComponent (typeof(Basket)).GetComponent<Basket> ().init ();
-        return a;
+        return basketAnchor.AddComponent (typeof(Basket)).GetComponent<Basket> ().init ();
     }
 
     public Basket init () {

@@ -28,8 +28,7 @@ public class DetailHeroWindow : AbstractWindow {
 	}
 
 	public static DetailHeroWindow create(GameObject detailHeroHolder) {
-		DetailHeroWindow newWin = detailHeroHolder.AddComponent<DetailHeroWindow>().init();
-		return newWin;
+		return detailHeroHolder.AddComponent<DetailHeroWindow>().init();
 	}
 
 	private DetailHeroWindow init() {

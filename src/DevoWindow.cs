@@ -31,8 +31,7 @@ public class DevoWindow : AbstractWindow {
 	}
 
 	public static DevoWindow create(GameObject devoHolder) {
-		DevoWindow newWin = devoHolder.AddComponent<DevoWindow>().init();
-		return newWin;
+		return devoHolder.AddComponent<DevoWindow>().init();
 	}
 
 	private DevoWindow init() {

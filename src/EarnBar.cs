@@ -33,8 +33,7 @@ public class EarnBar : MonoBehaviour {
     }
 
     public static EarnBar create(GameObject earnBarAnchor) {
-        var a = earnBarAnchor.AddComponent (typeof(EarnBar)).GetComponent<EarnBar> ().init ();
-        return a;
+        return earnBarAnchor.AddComponent (typeof(EarnBar)).GetComponent<EarnBar> ().init ();
     }
 
     public EarnBar init () {

@@ -27,8 +27,7 @@ public class EvoStarWindow : AbstractWindow {
 	}
 
 	public static EvoStarWindow create(GameObject evoStarHolder) {
-		EvoStarWindow newWin = evoStarHolder.AddComponent<EvoStarWindow>().init();
-		return newWin;
+		return evoStarHolder.AddComponent<EvoStarWindow>().init();
 	}
 
 	private EvoStarWindow init() {

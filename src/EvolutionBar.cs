@@ -82,8 +82,7 @@ public class EvolutionBar : MonoBehaviour {
     }
     
     public static EvolutionBar create(GameObject evolutionBarAnchor) {
-        var a = evolutionBarAnchor.AddComponent (typeof(EvolutionBar)).GetComponent<EvolutionBar> ().init ();
-        return a;
+        return evolutionBarAnchor.AddComponent (typeof(EvolutionBar)).GetComponent<EvolutionBar> ().init ();
     }
     
     public EvolutionBar init () {

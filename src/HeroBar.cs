@@ -30,8 +30,7 @@ public class HeroBar : MonoBehaviour {
     }
 
     public static HeroBar create(GameObject heroBarAnchor) {
-        var a = heroBarAnchor.AddComponent (typeof(HeroBar)).GetComponent<HeroBar> ().init ();
-        return a;
+        return heroBarAnchor.AddComponent (typeof(HeroBar)).GetComponent<HeroBar> ().init ();
     }
 
     public HeroBar init () {

@@ -13,8 +13,7 @@ public class OptionsWindow : AbstractWindow {
 	}
 
 	public static OptionsWindow create(GameObject optionsHolder) {
-		OptionsWindow newWin = optionsHolder.AddComponent<OptionsWindow>().init();
-		return newWin;
+		return optionsHolder.AddComponent<OptionsWindow>().init();
 	}
 
 	private OptionsWindow init() {

@@ -13,8 +13,7 @@ public class RewardWindow : AbstractWindow {
 	Dictionary<RewardType, UISprite> rewardSprs = new Dictionary<RewardType, UISprite>();
 
 	public static RewardWindow create(GameObject rewardHolder) {
-		RewardWindow trophyWindow = rewardHolder.AddComponent<RewardWindow>().init();
-		return trophyWindow;
+		return rewardHolder.AddComponent<RewardWindow>().init();
 	}
 
 	RewardWindow init() {

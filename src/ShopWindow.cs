@@ -21,8 +21,7 @@ public class ShopWindow : AbstractWindow {
 	Dictionary<string, TabItem> tabs = new Dictionary<string, TabItem>();
 
 	public static ShopWindow create(GameObject shopHolder) {
-		ShopWindow shopWindow = shopHolder.AddComponent<ShopWindow>().init();
-		return shopWindow;
+		return shopHolder.AddComponent<ShopWindow>().init();
 	}
 
 	ShopWindow init() {

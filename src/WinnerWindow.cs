@@ -6,8 +6,7 @@ using UnityEngine;
 public class WinnerWindow : AbstractWindow {
 
 	public static WinnerWindow create(GameObject winnerHolder) {
-		WinnerWindow trophyWindow = winnerHolder.AddComponent<WinnerWindow>().init();
-		return trophyWindow;
+		return winnerHolder.AddComponent<WinnerWindow>().init();
 	}
 
 	WinnerWindow init() {
