@@ -29,7 +29,7 @@ public class EnemyInfoWidget : MonoBehaviour {
 	public void setHpValue(int cur, int max) {
 		valueHp.text = cur + "/" + max;
 		// max of 0 gives an infinite or NaN fill.
-		float nextFill = (float)cur/(float)max;
+		float nextFill = (float)cur/max;
 		DG.Tweening.DOTween.To(()=> sliderHp.fillAmount, x=> sliderHp.fillAmount = x, nextFill, 0.5f);
 	}
 }

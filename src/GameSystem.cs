@@ -272,7 +272,7 @@ public class GameSystem : MonoBehaviour {
         long sinceRepairEnergyTime = AUtils.timeSinceMillis(lastRepairEnergyTime);
         if(sinceRepairEnergyTime >= this.ENERGY_REPAIR_TIME) {
             // Whole intervals only. Example: 25 minutes gives 1500000 / 600000 = 2 energy.
-            int cnt = (int)(sinceRepairEnergyTime / (long)this.ENERGY_REPAIR_TIME);
+            int cnt = (int)(sinceRepairEnergyTime / this.ENERGY_REPAIR_TIME);
             if(cnt < 0) {
                 cnt = 0;
             }

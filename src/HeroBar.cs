@@ -96,7 +96,7 @@ public class HeroBar : MonoBehaviour {
         // full, and a max of 0 empty; both tween too, so an earlier tween still running can't
         // overwrite them.
         if(allValue < allValueMax) {
-            float finalValue = (float) allValue / (float) allValueMax;
+            float finalValue = (float) allValue / allValueMax;
 
             // Tweens from the current fill, e.g. 3 of 12 animates to 0.25 over half a second.
             DOTween.To(()=> heroBarSlider.fillAmount , x=> heroBarSlider.fillAmount = x, finalValue, 0.5f);

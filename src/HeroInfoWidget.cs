@@ -52,7 +52,7 @@ public class HeroInfoWidget : MonoBehaviour {
 	/// </summary>
 	public void setHpValue(int cur, int max) {
 		valueHp.text = cur + "/" + max;
-		float nextFill = (float)cur/(float)max;
+		float nextFill = (float)cur/max;
 		DG.Tweening.DOTween.To(()=> sliderHp.fillAmount, x=> sliderHp.fillAmount = x, nextFill, 0.5f);
 	}
 
