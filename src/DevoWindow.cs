@@ -47,8 +47,8 @@ public class DevoWindow : AbstractWindow {
 		rebirthIconTo = GameObject.Find("rebirthIconTo").GetComponent<UISprite>();
 		rebirthBack = GameObject.Find("rebirthBack").GetComponent<UISprite>();
 
-		Transform dHTransform = GameObject.Find("devolutionHolder").transform.FindChild("devoGemHolder");
-		devolLbl = dHTransform.FindChild("devoGemLbl").GetComponent<UILabel>();
+		Transform devoGemHolder = GameObject.Find("devolutionHolder").transform.FindChild("devoGemHolder");
+		devolLbl = devoGemHolder.FindChild("devoGemLbl").GetComponent<UILabel>();
 		// Fills the label once at setup; show() and devolution() refresh it later.
 		calcPriceForDevoLbl();
 

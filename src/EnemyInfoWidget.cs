@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class EnemyInfoWidget : MonoBehaviour {
-	UILabel name;
+	UILabel nameLbl;
 	UISprite sliderHp;
 	UILabel valueHp;
 
@@ -14,7 +14,7 @@ public class EnemyInfoWidget : MonoBehaviour {
 
 	public EnemyInfoWidget init() {
 		ins = this;
-		name = GameObject.Find("enemyInfoName").GetComponent<UILabel>();
+		nameLbl = GameObject.Find("enemyInfoName").GetComponent<UILabel>();
 
 		sliderHp = GameObject.Find("enemyInfoSlider").GetComponent<UISprite>();
 		valueHp = GameObject.Find("enemyInfoHpValue").GetComponent<UILabel>();
@@ -23,7 +23,7 @@ public class EnemyInfoWidget : MonoBehaviour {
 	}
 
 	public void setName(string what) {
-		name.text = what;
+		nameLbl.text = what;
 	}
 	
 	public void setHpValue(int cur, int max) {

@@ -47,12 +47,13 @@ public class EvolutionBar : MonoBehaviour {
             imgs[0].transform.localScale = imgsInitScale;
         }
 
-        public void processImagesInLine(List<NameAndValue> namval) {
+        public void processImagesInLine(List<NameAndValue> namesAndValues) {
             hideAll();
 
-            // Entries map by index to img0..img2, so namval must not hold more than three entries.
-            for(int i=0; i<namval.Count; i++) {
-                NameAndValue nameAndValue = namval[i];
+            // Entries map by index to img0..img2, so namesAndValues must not hold more than three
+            // entries.
+            for(int i=0; i<namesAndValues.Count; i++) {
+                NameAndValue nameAndValue = namesAndValues[i];
                 string name = nameAndValue.name;
                 int value = nameAndValue.value;
                 UISprite img = imgs[i];

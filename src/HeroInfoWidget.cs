@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class HeroInfoWidget : MonoBehaviour {
-	UILabel name;
+	UILabel nameLbl;
 	UISprite sliderHp;
 	UILabel valueHp;
 
@@ -24,7 +24,7 @@ public class HeroInfoWidget : MonoBehaviour {
 
 	public HeroInfoWidget init() {
 		ins = this;
-		name = GameObject.Find("heroInfoName").GetComponent<UILabel>();
+		nameLbl = GameObject.Find("heroInfoName").GetComponent<UILabel>();
 
 		sliderHp = GameObject.Find("heroInfoSlider").GetComponent<UISprite>();
 		valueHp = GameObject.Find("heroInfoHpValue").GetComponent<UILabel>();
@@ -44,7 +44,7 @@ public class HeroInfoWidget : MonoBehaviour {
 	}
 
 	public void setName(string what) {
-		name.text = what;
+		nameLbl.text = what;
 	}
 
 	/// <summary>

@@ -27,8 +27,8 @@ public class LevelUI : MonoBehaviour {
 
     private UISprite blackScreen;
 
-    private GameObject devoBtnMsg;
-    private GameObject miniGamesBtnMsg;
+    private GameObject devoBtn;
+    private GameObject miniGamesBtn;
 
     private GameObject leafMoveUiPrefab;
 
@@ -108,9 +108,9 @@ public class LevelUI : MonoBehaviour {
 
         AUtils.setButtonCallback(gameObject, "settingsBtn", "showOptionsWindow");
         AUtils.setButtonCallback(gameObject, "pediaBtn", "showPediaWindow");
-        this.devoBtnMsg = AUtils.setButtonCallback(gameObject, "devoBtn", "showDevoWindow");
+        this.devoBtn = AUtils.setButtonCallback(gameObject, "devoBtn", "showDevoWindow");
 
-        this.miniGamesBtnMsg = GameObject.Find("miniGamesBtn");
+        this.miniGamesBtn = GameObject.Find("miniGamesBtn");
 
         AUtils.print("processIU END");
 
@@ -227,13 +227,13 @@ public class LevelUI : MonoBehaviour {
 
     public GameObject DevoBtn {
         get {
-            return this.devoBtnMsg.gameObject;
+            return this.devoBtn;
         }
     }
 
     public GameObject MiniGamesBtn {
         get {
-            return this.miniGamesBtnMsg.gameObject;
+            return this.miniGamesBtn;
         }
     }
 
