@@ -104,9 +104,7 @@ public class Basket : MonoBehaviour {
         Sounds.getIns().playSound(Sounds.TYPE.BUCKET);
 
         foreach(KeyValuePair<Food.FOOD_TYPE, BasketItem> item in items) {
-            Food.FOOD_TYPE type = item.Key;
-            BasketItem bitem = item.Value;
-            moveItemToInventory(type);
+            moveItemToInventory(item.Key);
         }
     }
 

@@ -34,7 +34,7 @@ public class PediaItemInfo : MonoBehaviour {
         if (state == false) {
             if (seq != null) {
                 seq.Kill();
-                seq = null; ;
+                seq = null;
             }
 
             return;

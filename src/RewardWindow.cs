@@ -58,7 +58,7 @@ public class RewardWindow : AbstractWindow {
 			sprite.transform.localPosition -= new Vector3(0, offsetY, 0);
 			DG.Tweening.Sequence mySeq = DG.Tweening.DOTween.Sequence();
 			mySeq.Append(sprite.transform.DOLocalMoveY(initPos + offsetY, time));
-			mySeq.Append(sprite.transform.DOLocalMoveY(initPos + -offsetY, time));
+			mySeq.Append(sprite.transform.DOLocalMoveY(initPos - offsetY, time));
 			// -1 loops forever; these sequences are never stored, so nothing here can stop them.
 			mySeq.SetLoops(-1);
 
@@ -71,7 +71,7 @@ public class RewardWindow : AbstractWindow {
 			// The down group uses 0.6s per half instead of 0.5s, so the two groups drift out of
 			// phase.
 			mySeq.Append(sprite.transform.DOLocalMoveY(initPos + offsetY, time+0.1f));
-			mySeq.Append(sprite.transform.DOLocalMoveY(initPos + -offsetY, time+0.1f));
+			mySeq.Append(sprite.transform.DOLocalMoveY(initPos - offsetY, time+0.1f));
 			mySeq.SetLoops(-1);
 		}
 
@@ -95,7 +95,7 @@ public class RewardWindow : AbstractWindow {
 			rewardLbls[entry.Key].text = entry.Value.ToString();
 	}
 		
-	public new void show(Dictionary<RewardType, int> rewards) {
+	public void show(Dictionary<RewardType, int> rewards) {
 		rewardTitle.text = "CHALLENGE REWARD";
 		setRewards(rewards);
 		show();

@@ -66,7 +66,7 @@ using System;
             this.evolutionStage = evolutionStage;
     }
 
-};
+}
 
 /// <summary>
 /// The two lists are parallel, so each position entry pairs with the food type at the same index.
